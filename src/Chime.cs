@@ -12,6 +12,7 @@ public class Chime : MonoBehaviour {
 	void OnTriggerEnter(Collider c) {
 		// The same collider entering twice in a row rings no second time.
 		if (c != lastCol) {
+			lastCol = c;
 			// Spawns the echo 30 units toward the camera so its light sits in front of the scene;
 			// the char cast makes Echo pick bell clip m[chime].
 			GameObject hit = (GameObject)Instantiate(echo, gameObject.transform.position - Vector3.forward * 30, Quaternion.identity);
