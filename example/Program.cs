@@ -43,9 +43,10 @@ public static class Scenes {
 				new GameObject("echo " + i).AddComponent<Renderer>().material = new Material { name = "letter" };
 			new GameObject("P1");
 			new GameObject("EchoLight").AddComponent<Light>();
+			GameObject introLight = new GameObject("IntroLight");
+			introLight.AddComponent<Light>();
 			GameObject title = new GameObject("Intro");
-			title.AddComponent<intro>().introLight = new GameObject("IntroLight");
-			title.GetComponent<intro>().introLight.AddComponent<Light>();
+			title.AddComponent<intro>().introLight = introLight;
 			title.AddComponent<NextLevel>();
 			GameObject music = new GameObject("Music");
 			music.AddComponent<AudioSource>();

@@ -245,7 +245,8 @@ public class JobTests {
 		door.GetComponent<Door>().Open();
 		Steps(10);
 		Assert.Equal(.5f, door.transform.position.y, 3);
-		Assert.Equal("Door(Clone) pauses\nDoor(Clone) plays s2\n", Output(() => Steps(125)));
+		Assert.Equal("", Output(() => Steps(115)));
+		Assert.Equal("Door(Clone) pauses\nDoor(Clone) plays s2\n", Output(() => Steps(10)));
 		Assert.True(door);
 		Steps(10);
 		Assert.False(door);
