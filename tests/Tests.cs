@@ -40,8 +40,12 @@ public class JobTests {
 		return new GameObject("Stone").AddComponent<Collider>();
 	}
 
+	static Chime Bell(int number) {
+		return Object.FindObjectsOfType<Chime>().First(c => c.chime == number);
+	}
+
 	static void Ring(int bell, Collider stone) {
-		Object.FindObjectsOfType<Chime>().First(c => c.chime == bell).gameObject.SendMessage("OnTriggerEnter", stone);
+		Bell(bell).gameObject.SendMessage("OnTriggerEnter", stone);
 	}
 
 	[Fact]
@@ -218,7 +222,7 @@ public class JobTests {
 		Steps(2);
 		Transform door = GameObject.Find("Door(Clone)").transform;
 		Assert.Equal(10, door.position.x);
-		Assert.Equal(new[] { 2f, 3, 4, 5 }, new[] { 3, 7, 1, 5 }.Select(n => Object.FindObjectsOfType<Chime>().First(c => c.chime == n).transform.position.x));
+		Assert.Equal(new[] { 2f, 3, 4, 5 }, new[] { 3, 7, 1, 5 }.Select(n => Bell(n).transform.position.x));
 		Collider stone = Stone();
 		foreach (int bell in new[] { 1, 7, 3 })
 			Ring(bell, bell == 3 ? stone : Stone());

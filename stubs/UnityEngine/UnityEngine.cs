@@ -305,18 +305,18 @@ namespace UnityEngine {
 		public static void Step(float deltaTime) {
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			foreach (MonoBehaviour script in Scripts().Where(s => !s.started)) {
+			foreach (MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>().Where(s => !s.started)) {
 				script.started = true;
 				Call(script, "Start");
 			}
-			foreach (MonoBehaviour script in Scripts().Where(s => s.started))
+			foreach (MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.started))
 				Call(script, "Update");
 			foreach (var due in invokes.Where(i => i.Item3 <= Time.time).ToList()) {
 				invokes.Remove(due);
 				if (due.Item1)
 					Call(due.Item1, due.Item2);
 			}
-			foreach (MonoBehaviour script in Scripts().Where(s => s.started))
+			foreach (MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>().Where(s => s.started))
 				Call(script, "LateUpdate");
 			Input.released.Clear();
 			if (Application.nextLevel >= 0) {
@@ -346,10 +346,6 @@ namespace UnityEngine {
 			Application.loadedLevel = 0;
 			Application.nextLevel = -1;
 			Application.isPlaying = true;
-		}
-
-		static List<MonoBehaviour> Scripts() {
-			return objects.Where(o => o.active).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 		}
 
 		// Scripts' private methods are found by name, as the engine does.
