@@ -21,8 +21,11 @@ public class Game : MonoBehaviour {
 		door = d.GetComponent<Door>();
 		
 		// attempts has the length of order, so only the most recent order.Length rings are
-		// compared.
+		// compared. It starts at -1, which no bell rings, so bell 0 needs its own ring.
 		attempts = new int[order.Length];
+		for (int i = 0; i < attempts.Length; i++) {
+			attempts[i] = -1;
+		}
 		
 		for (int i = 0; i < bells.Length; i++) {
 			GameObject c = (GameObject)Instantiate(bell, transform.position + Vector3.right * i, Quaternion.identity);
@@ -46,8 +49,8 @@ public class Game : MonoBehaviour {
 				break;
 			}
 		}
-		if (complete) {
-			// Open runs on every matching ring, even after the door is already open.
+		if (complete && door) {
+			// Open runs on every matching ring while the door stands, even after it is open.
 			door.Open();
 		}
 	}
