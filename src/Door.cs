@@ -9,7 +9,7 @@ public class Door : MonoBehaviour {
 	
 	AudioSource aud;
 	
-	bool open = false, b = true;
+	bool open = false, s2Pending = true;
 	float timer = 14;
 	
 	void Start () {
@@ -23,10 +23,10 @@ public class Door : MonoBehaviour {
 			// destroyed.
 			trans.Translate(Vector3.up * Time.deltaTime * .5f);
 			timer -= Time.deltaTime;
-			// About one second before removal, the opening sound is paused and s2 plays once; b
-			// keeps this from repeating.
-			if (timer < 1 && b) {
-				b = false;
+			// About one second before removal, the opening sound is paused and s2 plays once;
+			// s2Pending keeps this from repeating.
+			if (timer < 1 && s2Pending) {
+				s2Pending = false;
 				aud.Pause();
 				aud.PlayOneShot(s2);
 			}

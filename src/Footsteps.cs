@@ -24,18 +24,18 @@ public class Footsteps : MonoBehaviour {
 	void Update() {
 		Vector3 dif = foot1.position - foot2.position;
 		distSqr = Vector3.Dot(dif, dif);
-		Vector3 posh;
+		Vector3 footPos;
 		// The lower foot is taken as the one on the ground.
 		if (foot1.position.y < foot2.position.y) {
-			posh = foot1.position;
+			footPos = foot1.position;
 		} else {
-			posh = foot2.position;
+			footPos = foot2.position;
 		}
 		
 		// A step is taken when the feet stop spreading apart after being wide enough (squared
 		// spacing above 0.52), with a 0.12 s cooldown.
 		if (prevDistSqr > distSqr && prevDistSqr > .52f && nextStep < Time.time) {
-			GameObject hit = (GameObject)Instantiate(echo, posh - Vector3.forward * 30, Quaternion.identity);
+			GameObject hit = (GameObject)Instantiate(echo, footPos - Vector3.forward * 30, Quaternion.identity);
 			Echo eScript = hit.GetComponent<Echo>();
 			eScript.time = .65f;
 			eScript.c = 'f';

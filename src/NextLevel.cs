@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class NextLevel : MonoBehaviour {
 	
-	float f = 10;
+	float timeLeft = 10;
 
 	// Use this for initialization
 	void Start () {
@@ -12,8 +12,8 @@ public class NextLevel : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Advances to the next scene after 10 seconds in this one.
-		f -= Time.deltaTime;
-		if (f < 0) {
+		timeLeft -= Time.deltaTime;
+		if (timeLeft < 0) {
 			Application.LoadLevel(Application.loadedLevel + 1);
 		}
 	}

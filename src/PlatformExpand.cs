@@ -12,7 +12,7 @@ public class PlatformExpand : MonoBehaviour {
 	public GameObject e4;
 	public GameObject point;
 	
-	private bool b = false;
+	private bool brighten = false;
 	
 	void Start() {
 		e1 = GameObject.Find("/echo 1");
@@ -29,7 +29,7 @@ public class PlatformExpand : MonoBehaviour {
 	void Update() {
 		// Widens the victim along x at 6 units per second without limit.
 		victim.localScale += new Vector3(6*Time.deltaTime, 0, 0);
-		if(b && logoLight) {
+		if(brighten && logoLight) {
 			// Brightens 0.7 per second; once past 1 the echo letters get the final material and
 			// the light and point are destroyed, stopping both checks.
 			logoLight.light.intensity += .7f * Time.deltaTime;
@@ -52,6 +52,6 @@ public class PlatformExpand : MonoBehaviour {
 	}
 	
 	void Illum() {
-		b = true;
+		brighten = true;
 	}
 }

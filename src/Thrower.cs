@@ -12,7 +12,7 @@ public class Thrower : MonoBehaviour {
 
 	float power = 0;
 	
-	Vector3 somePos;
+	Vector3 lastCamPos;
 	
 	float speed = 16;
 	
@@ -20,7 +20,7 @@ public class Thrower : MonoBehaviour {
 	void Start () {
 		trans = GameObject.Find("/Player/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Neck/Bip01 R Clavicle/Bip01 R UpperArm/Bip01 R Forearm/Bip01 R Hand").transform;
 		cam = GameObject.Find("MainCamera").camera;
-		somePos = cam.transform.position;
+		lastCamPos = cam.transform.position;
 	}
 
 	void LateUpdate () {
@@ -29,27 +29,27 @@ public class Thrower : MonoBehaviour {
 		if (!cursor)
 			CreateCursor();
 		if (cursor) {
-			Vector3 posh = new Vector3(0,0,0);
+			Vector3 clamped = new Vector3(0,0,0);
 			// Adds camera movement since the last frame so the cursor keeps its place on screen
 			// while following the mouse.
-			cursor.transform.Translate(new Vector3(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"), 0) + (cam.transform.position - somePos));
+			cursor.transform.Translate(new Vector3(Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y"), 0) + (cam.transform.position - lastCamPos));
 			// Clamps the cursor to the orthographic view minus a 0.1 margin; half-width is
 			// orthographicSize × aspect.
 			if (cursor.transform.position.x > cam.transform.position.x + cam.orthographicSize * cam.aspect - .1f) {
-				posh.x = cam.transform.position.x + cam.orthographicSize * cam.aspect - .1f;
+				clamped.x = cam.transform.position.x + cam.orthographicSize * cam.aspect - .1f;
 			} else if (cursor.transform.position.x < cam.transform.position.x - cam.orthographicSize * cam.aspect + .1f) {
-				posh.x = cam.transform.position.x - cam.orthographicSize * cam.aspect + .1f;
+				clamped.x = cam.transform.position.x - cam.orthographicSize * cam.aspect + .1f;
 			} else {
-				posh.x = cursor.transform.position.x;
+				clamped.x = cursor.transform.position.x;
 			}
 			if (cursor.transform.position.y > cam.transform.position.y + cam.orthographicSize - .1f) {
-				posh.y = cam.transform.position.y + cam.orthographicSize - .1f;
+				clamped.y = cam.transform.position.y + cam.orthographicSize - .1f;
 			} else if (cursor.transform.position.y < cam.transform.position.y - cam.orthographicSize + .1f) {
-				posh.y = cam.transform.position.y - cam.orthographicSize + .1f;
+				clamped.y = cam.transform.position.y - cam.orthographicSize + .1f;
 			} else {
-				posh.y = cursor.transform.position.y;
+				clamped.y = cursor.transform.position.y;
 			}
-			cursor.transform.position = posh;
+			cursor.transform.position = clamped;
 		}			
 		
 		if (cursor && Input.GetButton("Fire1")) {
@@ -71,7 +71,7 @@ public class Thrower : MonoBehaviour {
 		}
 		
 		// Stored after clamping so the next frame's offset covers only new camera movement.
-		somePos = cam.transform.position;
+		lastCamPos = cam.transform.position;
 	}
 	
 	void ThrowRock(float pow) {
