@@ -68,7 +68,7 @@ public class Echo : MonoBehaviour {
 		} else if (c == 'l') {
 			aud.clip = land;
 		} else if (c < 12) {
-			aud.clip = m[(int)c];
+			aud.clip = m[c];
 		}
 		aud.PlayOneShot(aud.clip, .5f);
 	}
