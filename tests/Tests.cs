@@ -8,9 +8,9 @@ using Object = UnityEngine.Object;
 // The engine's state is static: the tests run one at a time, each from an empty scene.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class ScriptTests {
 
-	public JobTests() {
+	public ScriptTests() {
 		Engine.Reset();
 	}
 
